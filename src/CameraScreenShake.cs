@@ -22,6 +22,7 @@ public class CameraScreenShake : MonoBehaviour
 
     void ShakeScreen()
     {
+        StartCoroutine(ScreenShake());
     }
 
     /// <summary>

@@ -78,9 +78,8 @@ public class GameManager : GenericManager<GameComponent>
     /// </summary>
     protected override void _AddComponent(GameComponent component)
     {
-        // Only the InGame and EndGame states are ever assigned here, so every state other than
-        // WaitingInit counts as past initialization.
-        if (gameState != InGameState.WaitingInit)
+        // Every state other than None counts as past initialization.
+        if (gameState != InGameState.None)
         {
             component.Initialize();
         }

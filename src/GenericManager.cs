@@ -45,6 +45,8 @@ public abstract class GenericManager<T> : MonoBehaviour where T: GenericComponen
         component.AddScoreEvent(Score);
 
         components.Add(component);
+
+        _AddComponent(component);
     }
 
     private void RemoveComponent(T component)

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Movable : MonoBehaviour {
+public class Movable : MonoBehaviour, IHittable {
     // Use this for initialization
     void Start () {
 	
@@ -10,6 +10,15 @@ public class Movable : MonoBehaviour {
 	void Update () {
 	
 	}
+
+    /// <summary>
+    /// Pushes the rigidbody with the force as an impulse.
+    /// </summary>
+    public bool Hit(Vector3 force)
+    {
+        GetComponent<Rigidbody>().AddForce(force, ForceMode.Impulse);
+        return true;
+    }
 }
 [System.Serializable]
 public class Range

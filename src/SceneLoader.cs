@@ -34,6 +34,8 @@ public class SceneLoader : GameComponent
     /// </summary>
     public override void OnScore(int score)
     {
+        // The level that reported is done; it is not ended again.
+        currentLevelManager = null;
         LoadScene();
     }
 
@@ -73,10 +75,11 @@ public class SceneLoader : GameComponent
 
     private void LoadScene()
     {
-        // The current level is ended before the next one loads.
+        // Ending the current level reports its score, and that report loads the next one.
         if (currentLevelManager != null)
         {
             currentLevelManager.End();
+            return;
         }
         
         // Entries are matched by SceneIndex, not list position; with duplicates the first match
