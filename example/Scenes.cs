@@ -164,7 +164,7 @@ public static class Scenes
             "driftSound", Sound("Drift", 2f, 0.6f, true), "engineSoundCurve", new AnimationCurve(new Keyframe(0f, 0.2f), new Keyframe(1f, 1f)));
         Add<CameraTarget>(car, "targetType", CameraTargetType.InGame);
         GameObject groundCheck = Make("GroundCheck", new Vector3(-6f, 0f, -1f), car.transform);
-        Box(groundCheck, new Vector3(1.8f, 0.2f, 3.6f), Vector3.zero, true);
+        Box(groundCheck, new Vector3(1.8f, 0.02f, 3.6f), Vector3.zero, true);
         Add<CarGroundCheck>(groundCheck);
 
         // The player's character, on the sidewalk, facing the road.

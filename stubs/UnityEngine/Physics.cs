@@ -20,6 +20,15 @@ namespace UnityEngine
         internal Vector3 Min => Center - Extents;
         internal Vector3 Max => Center + Extents;
         internal bool Live => !destroyed && gameObject.activeInHierarchy;
+        // Kept from the last Physics.Live() or Refresh(), so a step looks each up once.
+        internal object body;
+        internal Vector3 min, max;
+
+        internal void Refresh()
+        {
+            min = Min;
+            max = Max;
+        }
 
         public Rigidbody attachedRigidbody
         {
@@ -61,7 +70,7 @@ namespace UnityEngine
         public void Move(Vector3 motion)
         {
             var contacts = new List<Physics.Contact>();
-            Physics.Move(transform, new List<Collider> { this }, motion, 1f, contacts);
+            Physics.Move(transform, new List<Collider> { this }, motion, 1f, contacts, Physics.Live());
             isGrounded = contacts.Any(c => c.normal.y > 0.5f);
         }
     }
@@ -135,14 +144,29 @@ namespace UnityEngine
             aMin.x < bMax.x - 1e-5f && bMin.x < aMax.x - 1e-5f && aMin.y < bMax.y - 1e-5f
             && bMin.y < aMax.y - 1e-5f && aMin.z < bMax.z - 1e-5f && bMin.z < aMax.z - 1e-5f;
 
-        static float Depth(Collider c, Collider o, int i) => Math.Min(o.Max[i] - c.Min[i], c.Max[i] - o.Min[i]);
+        static float Depth(Collider c, Collider o, int i) => Math.Min(o.max[i] - c.min[i], c.max[i] - o.min[i]);
+
+        /// <summary>The live colliders, each with its body and box looked up.</summary>
+        internal static List<Collider> Live()
+        {
+            List<Collider> live = colliders.Where(c => c.Live).ToList();
+            live.ForEach(c =>
+            {
+                c.body = c.Body;
+                c.Refresh();
+            });
+            return live;
+        }
 
         /// <summary>Moves axis by axis (y, x, z), each time pushing out of what it entered; then out of
         /// what it still overlaps along the shortest axis. Velocity into a collider is lost.</summary>
-        internal static Vector3 Move(Transform t, List<Collider> own, Vector3 velocity, float dt, List<Contact> contacts)
+        internal static Vector3 Move(Transform t, List<Collider> own, Vector3 velocity, float dt, List<Contact> contacts, List<Collider> live)
         {
             object body = own[0].Body;
-            List<Collider> solids = colliders.Where(c => c.Live && !c.isTrigger && !own.Contains(c) && (body == null || c.Body != body)).ToList();
+            own.ForEach(c => c.Refresh());
+            Vector3 reach = Vector3.Max(velocity, -velocity) * dt + Vector3.one;
+            Vector3 lo = own.Select(c => c.min).Aggregate(Vector3.Min) - reach, hi = own.Select(c => c.max).Aggregate(Vector3.Max) + reach;
+            List<Collider> solids = live.Where(c => !c.isTrigger && !own.Contains(c) && (body == null || c.body != body) && Overlaps(lo, hi, c.min, c.max)).ToList();
             foreach (int axis in axes.Concat(new[] { -1 }))
             {
                 if (axis >= 0)
@@ -150,12 +174,13 @@ namespace UnityEngine
                     Vector3 p = t.position;
                     p[axis] += velocity[axis] * dt;
                     t.position = p;
+                    own.ForEach(c => c.Refresh());
                 }
                 foreach (Collider c in own)
                 {
-                    foreach (Collider o in solids.Where(o => Overlaps(c.Min, c.Max, o.Min, o.Max)))
+                    foreach (Collider o in solids.Where(o => Overlaps(c.min, c.max, o.min, o.max)))
                     {
-                        Vector3 cMin = c.Min, cMax = c.Max, oMin = o.Min, oMax = o.Max;
+                        Vector3 cMin = c.min, cMax = c.max, oMin = o.min, oMax = o.max;
                         int k = axis;
                         for (int i = 0; k < 0 && i < 3; i++)
                         {
@@ -167,6 +192,7 @@ namespace UnityEngine
                         normal[k] = sign;
                         Vector3 point = (Vector3.Max(cMin, oMin) + Vector3.Min(cMax, oMax)) / 2f;
                         t.position += normal * (sign > 0f ? up : down);
+                        own.ForEach(x => x.Refresh());
                         float into = Vector3.Dot(velocity, normal);
                         if (into < 0f) velocity -= normal * into;
                         contacts.Add(new Contact { self = c, other = o, normal = normal, point = point });
@@ -183,6 +209,7 @@ namespace UnityEngine
             colliders.RemoveAll(c => c.destroyed);
             bodies.RemoveAll(b => b.destroyed);
             var contacts = new List<Contact>();
+            List<Collider> live = Live();
             foreach (Rigidbody body in bodies.Where(b => b.gameObject.activeInHierarchy).ToList())
             {
                 if (body.useGravity) body.velocity += gravity * dt;
@@ -191,7 +218,8 @@ namespace UnityEngine
                 if (turn > 0f) body.transform.rotation = Quaternion.AngleAxis(turn, body.angularVelocity) * body.transform.rotation;
                 List<Collider> own = body.GetComponentsInChildren<Collider>().Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
                 if (own.Count == 0) body.transform.position += body.velocity * dt;
-                else body.velocity = Move(body.transform, own, body.velocity, dt, contacts);
+                else body.velocity = Move(body.transform, own, body.velocity, dt, contacts, live);
+                foreach (Collider c in body.GetComponentsInChildren<Collider>()) c.Refresh();
             }
 
             var now = new Dictionary<(Collider, Collider), Contact>();
@@ -210,16 +238,13 @@ namespace UnityEngine
             }
             touching = now;
 
-            var live = colliders.Where(c => c.Live).ToList();
             var inside = new HashSet<(Collider, Collider)>();
             foreach (Collider trigger in live.Where(c => c.isTrigger))
             {
-                object body = trigger.Body;
                 foreach (Collider other in live)
                 {
-                    object otherBody = other.Body;
-                    if (other != trigger && (body != null || otherBody != null) && (body == null || body != otherBody)
-                        && !inside.Contains((other, trigger)) && Overlaps(trigger.Min, trigger.Max, other.Min, other.Max))
+                    if (other != trigger && (trigger.body != null || other.body != null) && (trigger.body == null || trigger.body != other.body)
+                        && Overlaps(trigger.min, trigger.max, other.min, other.max) && !inside.Contains((other, trigger)))
                     {
                         inside.Add((trigger, other));
                     }
