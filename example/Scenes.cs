@@ -71,7 +71,7 @@ public static class Scenes
         Add<ParticleSystem>(Make("Particles", Vector3.zero, go.transform));
         Add<CustomParticleBursts>(go);
         Add<HitEffects>(go);
-        Add<PhysicalExplosion>(go, "Radius", 5f, "Force", 500f);
+        Add<PhysicalExplosion>(Make("Blast", Vector3.zero, go.transform), "Radius", 5f, "Force", 500f);
         Add<light_control>(go, "Light", Add<Light>(go));
         Add<RotateFlareHolder>(Make("Flares", Vector3.zero, go.transform));
         return go;
