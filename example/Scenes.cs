@@ -173,8 +173,9 @@ public static class Scenes
         Add<CharacterController>(player, "center", new Vector3(0f, 1f, 0f));
         Player = Add<MFPP.Player>(player);
         Add<AnimationModule>(player, "_anim", Add<Animator>(Make("Model", new Vector3(6f, 0f, 10f), player.transform)));
-        Add<DashModule>(player);
+        // Air control reworks the movement first; a dash then replaces it.
         Add<InAirModule>(player);
+        Add<DashModule>(player);
         GameObject aim = Make("Aim", new Vector3(6f, 1f, 10f), player.transform);
         aim.transform.rotation = player.transform.rotation;
         Add<KickModule>(player, "kickSound", Sound("Kick", 0.3f), "kickAimObject", aim.transform);

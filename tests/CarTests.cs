@@ -183,3 +183,51 @@ public class CarTests
         Assert.True(effect == null);
     }
 }
+
+public class ControlTests
+{
+    [Fact]
+    public void ExplosionControlShowsExplosionsAndSwapsWalls()
+    {
+        Host.Reset();
+        ExplosionControl control = null;
+        Host.Load(() =>
+        {
+            control = Scenes.Add<ExplosionControl>(Scenes.Make("Control", Vector3.zero));
+            foreach (string name in new[] { "explosion1", "explosion2", "wall1", "wall2" })
+            {
+                GameObject part = Scenes.Make(name, Vector3.zero);
+                part.SetActive(name == "wall1");
+                Host.SetField(control, name, part);
+            }
+        });
+        Game.Press("Q");
+        Assert.Equal((true, false), (control.explosion1.activeSelf, control.explosion2.activeSelf));
+        Game.Press("W");
+        Assert.Equal((false, true), (control.wall1.activeSelf, control.wall2.activeSelf));
+        Game.Press("E");
+        Assert.True(control.explosion2.activeSelf);
+    }
+
+    [Fact]
+    public void WheelSpinsWithTheArrowsAndShowsClampedMotion()
+    {
+        Host.Reset();
+        Material material = new Material(Shader.Find("Motion"));
+        Rigidbody wheel = null;
+        Host.Load(() =>
+        {
+            GameObject go = Scenes.Make("Wheel", Vector3.zero);
+            wheel = Scenes.Add<Rigidbody>(go, "useGravity", false);
+            Scenes.Add<ExampleWheelController>(go, "acceleration", 10f, "motionVectorRenderer", Scenes.Add<Renderer>(go, "material", material));
+        });
+        int amount = Shader.PropertyToID("_MotionAmount");
+        Game.Press("UpArrow", 50);
+        Assert.Equal(-10f, wheel.angularVelocity.x, 1);
+        Assert.Equal(0.1f, material.GetFloat(amount), 2);
+        Game.Press("UpArrow", 100);
+        Assert.Equal(0.25f, material.GetFloat(amount));
+        Game.Press("DownArrow", 300);
+        Assert.Equal(-0.25f, material.GetFloat(amount));
+    }
+}
