@@ -42,9 +42,8 @@ public class CameraFollow : MonoBehaviour
         }
 
         Vector3 pivot = Target.position + Vector3.up * data.OffsetPosition.y;
-        // The z offset is negated here, so with the default z of -10 the camera sits 10 units
-        // behind the target's forward axis.
-        Vector3 offset = Vector3.forward * -1f * data.OffsetPosition.z;
+        // With the default z of -10 this point is 10 units behind the target's forward axis.
+        Vector3 offset = Vector3.forward * data.OffsetPosition.z;
         Vector3 desiredPosition = pivot + Target.rotation * offset;
 
         Ray ray = new Ray(pivot, (desiredPosition - pivot).normalized);

@@ -40,6 +40,8 @@ public static class Game
         throw new System.MissingFieldException(name);
     }
 
+    public static void Near(Vector3 expected, Vector3 actual) => Assert.True(Vector3.Distance(expected, actual) < 0.01f, expected + " is not " + actual);
+
     /// <summary>Places a copy of one of the scene's prefabs.</summary>
     public static GameObject Spawn(string prefab, Vector3 position) =>
         Object.Instantiate(Scenes.Prefabs.transform.Cast<Transform>().First(t => t.name == prefab).gameObject, position, Quaternion.identity);
