@@ -68,10 +68,10 @@ public static class Program
         Camera camera = Scenes.Camera.GetComponent<Camera>();
         string music = string.Join("/", Scenes.Music.GetComponents<AudioSource>().Select(s => s.volume.ToString("F2", CultureInfo.InvariantCulture)));
         return string.Format(CultureInfo.InvariantCulture,
-            "t={0:F2} {1} menu={2} end={3} hud={4} timer={5}/{6} score={7} car={8} speed={9:F1} player={10} camera={11} size={12:F1} music={13}",
+            "t={0:F2} {1} menu={2} end={3} hud={4} timer={5}/{6} score={7}/{14} car={8} speed={9:F1} player={10} camera={11} size={12:F1} music={13}",
             Time.time, Scenes.GameManager.State, On(Scenes.Menu), On(Scenes.EndGameMenu), On(Scenes.InGameUi),
             Scenes.HudTime.text, Scenes.EndTime.text, Scenes.ScoreText.text, Scenes.Car.transform.position,
             new Vector3(velocity.x, 0f, velocity.z).magnitude, Scenes.Player.transform.position,
-            Scenes.Camera.transform.position, camera.orthographicSize, music);
+            Scenes.Camera.transform.position, camera.orthographicSize, music, ScoreManager.Score);
     }
 }
