@@ -73,7 +73,7 @@ public class GameManager : GenericManager<GameComponent>
     }
 
     /// <summary>
-    /// Meant to bring a late-registering component up to the manager's current phase, running
+    /// Brings a late-registering component up to the manager's current phase, running
     /// Initialize, then Start, then End as needed.
     /// </summary>
     protected override void _AddComponent(GameComponent component)
