@@ -113,14 +113,12 @@ namespace UnityEngine
     {
         public Collider collider;
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
         public ContactPoint[] contacts;
     }
 
     public struct RaycastHit
     {
         public Vector3 point;
-        public float distance;
         public Collider collider;
         public Transform transform => collider.transform;
     }
@@ -299,7 +297,7 @@ namespace UnityEngine
                 float? t = Enter(ray.origin, ray.direction, c.Min, c.Max);
                 if (t.HasValue && t.Value <= maxDistance)
                 {
-                    hits.Add(new RaycastHit { collider = c, distance = t.Value, point = ray.origin + ray.direction * t.Value });
+                    hits.Add(new RaycastHit { collider = c, point = ray.origin + ray.direction * t.Value });
                 }
             }
             return hits.ToArray();
@@ -310,11 +308,8 @@ namespace UnityEngine
         {
             Vector3 end = center + direction.normalized * maxDistance;
             Vector3 min = Vector3.Min(center, end) - halfExtents, max = Vector3.Max(center, end) + halfExtents;
-            return colliders.Where(c => c.Live && Overlaps(min, max, c.Min, c.Max)).Select(c =>
-            {
-                Vector3 point = Vector3.Max(c.Min, Vector3.Min(c.Max, center));
-                return new RaycastHit { collider = c, point = point, distance = Vector3.Distance(center, point) };
-            }).ToArray();
+            return colliders.Where(c => c.Live && Overlaps(min, max, c.Min, c.Max))
+                .Select(c => new RaycastHit { collider = c, point = Vector3.Max(c.Min, Vector3.Min(c.Max, center)) }).ToArray();
         }
 
         public static Collider[] OverlapSphere(Vector3 position, float radius) =>
