@@ -41,4 +41,22 @@ public class PhysicsTests
         Host.Step(3);
         Assert.False(check.IsGrounded);
     }
+
+    [Fact]
+    public void ABodyOnATileLeavesABoxBesideItSidewaysNotIntoTheTile()
+    {
+        Host.Reset();
+        GameObject body = null;
+        Host.Load(() =>
+        {
+            Scenes.Box(Scenes.Make("Tile", Vector3.zero), new Vector3(4f, 1f, 4f), new Vector3(0f, -0.5f, 0f));
+            // The shortest way out of the block is down, into the tile.
+            Scenes.Box(Scenes.Make("Block", new Vector3(1f, 0.8f, 1f)), new Vector3(3f, 1.6f, 0.5f), Vector3.zero);
+            body = Scenes.Make("Car", new Vector3(0f, 0.5f, 0f));
+            Scenes.Add<Rigidbody>(body);
+            Scenes.Box(body, new Vector3(2f, 1f, 4f), Vector3.zero);
+        });
+        Host.Step(3);
+        Game.Near(new Vector3(0f, 0.5f, -1.25f), body.transform.position);
+    }
 }

@@ -142,7 +142,13 @@ namespace UnityEngine
             aMin.x < bMax.x - 1e-5f && bMin.x < aMax.x - 1e-5f && aMin.y < bMax.y - 1e-5f
             && bMin.y < aMax.y - 1e-5f && aMin.z < bMax.z - 1e-5f && bMin.z < aMax.z - 1e-5f;
 
-        static float Depth(Collider c, Collider o, int i) => Math.Min(o.max[i] - c.min[i], c.max[i] - o.min[i]);
+        /// <summary>The move that takes c out of o along the axis, up or down it.</summary>
+        static Vector3 Out(Collider c, Collider o, int i, bool up)
+        {
+            Vector3 v = Vector3.zero;
+            v[i] = up ? o.max[i] - c.min[i] : o.min[i] - c.max[i];
+            return v;
+        }
 
         /// <summary>The live colliders, each with its body and box looked up.</summary>
         internal static List<Collider> Live()
@@ -156,8 +162,8 @@ namespace UnityEngine
             return live;
         }
 
-        /// <summary>Moves axis by axis (y, x, z), each time pushing out of what it entered; then out of
-        /// what it still overlaps along the shortest axis. Velocity into a collider is lost.</summary>
+        /// <summary>Moves axis by axis (y, x, z), each time pushing out of what that move entered; then
+        /// out of what it still overlaps the shortest way. Velocity into a collider is lost.</summary>
         internal static Vector3 Move(Transform t, List<Collider> own, Vector3 velocity, float dt, List<Contact> contacts, List<Collider> live)
         {
             object body = own[0].Body;
@@ -167,29 +173,27 @@ namespace UnityEngine
             List<Collider> solids = live.Where(c => !c.isTrigger && !own.Contains(c) && (body == null || c.body != body) && Overlaps(lo, hi, c.min, c.max)).ToList();
             foreach (int axis in axes.Concat(new[] { -1 }))
             {
+                Vector3 step = Vector3.zero;
                 if (axis >= 0)
                 {
-                    Vector3 p = t.position;
-                    p[axis] += velocity[axis] * dt;
-                    t.position = p;
+                    step[axis] = velocity[axis] * dt;
+                    t.position += step;
                     own.ForEach(c => c.Refresh());
                 }
                 foreach (Collider c in own)
                 {
-                    foreach (Collider o in solids.Where(o => Overlaps(c.min, c.max, o.min, o.max)))
+                    // An axis's pass pushes back only what its move caused; the last pass, the rest.
+                    foreach (Collider o in solids.Where(o => Overlaps(c.min, c.max, o.min, o.max) && (axis < 0 || !Overlaps(c.min - step, c.max - step, o.min, o.max))))
                     {
                         Vector3 cMin = c.min, cMax = c.max, oMin = o.min, oMax = o.max;
-                        int k = axis;
-                        for (int i = 0; k < 0 && i < 3; i++)
-                        {
-                            if (i == 2 || Depth(c, o, i) <= Math.Min(Depth(c, o, (i + 1) % 3), Depth(c, o, (i + 2) % 3))) k = i;
-                        }
-                        float up = oMax[k] - cMin[k], down = cMax[k] - oMin[k];
-                        float sign = axis >= 0 && velocity[k] != 0f ? -Math.Sign(velocity[k]) : up < down ? 1f : -1f;
-                        Vector3 normal = Vector3.zero;
-                        normal[k] = sign;
+                        // Back against the axis's move; in the last pass, the shortest way out that
+                        // enters no other solid (else the shortest).
+                        IEnumerable<Vector3> ways = axis >= 0 ? new[] { Out(c, o, axis, step[axis] < 0f) }
+                            : Enumerable.Range(0, 6).Select(i => Out(c, o, i % 3, i < 3)).OrderBy(v => v.magnitude);
+                        Vector3 push = ways.FirstOrDefault(v => !solids.Any(s => s != o && Overlaps(cMin + v, cMax + v, s.min, s.max)), ways.First());
+                        Vector3 normal = push.normalized;
                         Vector3 point = (Vector3.Max(cMin, oMin) + Vector3.Min(cMax, oMax)) / 2f;
-                        t.position += normal * (sign > 0f ? up : down);
+                        t.position += push;
                         own.ForEach(x => x.Refresh());
                         float into = Vector3.Dot(velocity, normal);
                         if (into < 0f) velocity -= normal * into;
