@@ -16,6 +16,8 @@ public static class Scenes
     public static IsometricCamera Camera;
     public static CameraFollow FollowCamera;
     public static SoundManager Music;
+    public static ExplosionControl ExplosionControl;
+    public static ExampleWheelController Wheel;
 
     /// <summary>Starts afresh with Random seeded: registers the levels and builds the game scene.</summary>
     public static void Start(int seed)
@@ -53,6 +55,12 @@ public static class Scenes
     /// <summary>A blank clip: the art is missing.</summary>
     public static CustomClip Sound(string name, float seconds, float volume = 1f, bool loop = false) =>
         new CustomClip { Clip = AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false), Volume = volume, Loop = loop };
+
+    static GameObject Off(GameObject go)
+    {
+        go.SetActive(false);
+        return go;
+    }
 
     static TextMeshProUGUI Text(string name, Transform parent) => Add<TextMeshProUGUI>(Make(name, Vector3.zero, parent));
 
@@ -166,6 +174,18 @@ public static class Scenes
         GameObject groundCheck = Make("GroundCheck", new Vector3(-6f, 0f, -1f), car.transform);
         Box(groundCheck, new Vector3(1.8f, 0.02f, 3.6f), Vector3.zero, true);
         Add<CarGroundCheck>(groundCheck);
+
+        // Off the road and away from the character: Q and E set off copies of the explosion, W
+        // swaps the walls and the arrows spin the wheel.
+        Vector3 aside = new Vector3(-60f, 0f, -30f);
+        ExplosionControl = Add<ExplosionControl>(Make("ExplosionControl", aside),
+            "explosion1", Off(Object.Instantiate(explosion, aside, Quaternion.identity)),
+            "explosion2", Off(Object.Instantiate(explosion, aside, Quaternion.identity)),
+            "wall1", Make("Wall1", aside), "wall2", Off(Make("Wall2", aside)));
+        GameObject wheel = Make("Wheel", new Vector3(-60f, 1f, -15f));
+        Add<Rigidbody>(wheel, "useGravity", false);
+        Wheel = Add<ExampleWheelController>(wheel, "acceleration", 10f,
+            "motionVectorRenderer", Add<Renderer>(wheel, "material", new Material(Shader.Find("MotionVectors"))));
 
         // The player's character, on the sidewalk, facing the road.
         GameObject player = Make("Player", new Vector3(6f, 0f, 10f));

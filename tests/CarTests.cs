@@ -189,18 +189,8 @@ public class ControlTests
     [Fact]
     public void ExplosionControlShowsExplosionsAndSwapsWalls()
     {
-        Host.Reset();
-        ExplosionControl control = null;
-        Host.Load(() =>
-        {
-            control = Scenes.Add<ExplosionControl>(Scenes.Make("Control", Vector3.zero));
-            foreach (string name in new[] { "explosion1", "explosion2", "wall1", "wall2" })
-            {
-                GameObject part = Scenes.Make(name, Vector3.zero);
-                part.SetActive(name == "wall1");
-                Host.SetField(control, name, part);
-            }
-        });
+        Game.Start();
+        ExplosionControl control = Scenes.ExplosionControl;
         Game.Press("Q");
         Assert.Equal((true, false), (control.explosion1.activeSelf, control.explosion2.activeSelf));
         Game.Press("W");
@@ -212,15 +202,9 @@ public class ControlTests
     [Fact]
     public void WheelSpinsWithTheArrowsAndShowsClampedMotion()
     {
-        Host.Reset();
-        Material material = new Material(Shader.Find("Motion"));
-        Rigidbody wheel = null;
-        Host.Load(() =>
-        {
-            GameObject go = Scenes.Make("Wheel", Vector3.zero);
-            wheel = Scenes.Add<Rigidbody>(go, "useGravity", false);
-            Scenes.Add<ExampleWheelController>(go, "acceleration", 10f, "motionVectorRenderer", Scenes.Add<Renderer>(go, "material", material));
-        });
+        Game.Start();
+        Rigidbody wheel = Scenes.Wheel.GetComponent<Rigidbody>();
+        Material material = Scenes.Wheel.motionVectorRenderer.material;
         int amount = Shader.PropertyToID("_MotionAmount");
         Game.Press("UpArrow", 50);
         Assert.Equal(-10f, wheel.angularVelocity.x, 1);
