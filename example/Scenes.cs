@@ -146,18 +146,18 @@ public static class Scenes
         Add<Generation>(generation);
         for (int x = -14; x <= 2; x += 4)
         {
-            Add<RoadGeneration>(Make("Road", new Vector3(x, 0f, 1f), generation.transform), "NormalTile", tile, "SinkHole", sinkHole);
+            Add<RoadGeneration>(Make("Road", new Vector3(x, 0f, 0f), generation.transform), "NormalTile", tile, "SinkHole", sinkHole);
         }
         foreach (int side in new[] { -1, 1 })
         {
             float edge = side < 0 ? -16f : 4f;
-            Add<SideWalkGeneration>(Make("SideWalk", new Vector3(edge + side * 2f, 0f, 1f), generation.transform), "SideWalk", tile, "Crate", crate, "Barrel", barrel);
-            Add<SideGeneration>(Make("Side", new Vector3(edge + side * 6f, 0f, 1f), generation.transform), "sideTile", tile, "sideHole", sinkHole);
-            Add<BuildingGeneration>(Make("Buildings", new Vector3(edge + side * 11f, 0f, 1f), generation.transform), "Building", building);
-            Add<LampGeneration>(Make("Lamps", new Vector3(edge + side * 0.5f, 0f, 1f), generation.transform), "Lamp", lamp);
+            Add<SideWalkGeneration>(Make("SideWalk", new Vector3(edge + side * 2f, 0f, 0f), generation.transform), "SideWalk", tile, "Crate", crate, "Barrel", barrel);
+            Add<SideGeneration>(Make("Side", new Vector3(edge + side * 6f, 0f, 0f), generation.transform), "sideTile", tile, "sideHole", sinkHole);
+            Add<BuildingGeneration>(Make("Buildings", new Vector3(edge + side * 11f, 0f, 0f), generation.transform), "Building", building);
+            Add<LampGeneration>(Make("Lamps", new Vector3(edge + side * 0.5f, 0f, 0f), generation.transform), "Lamp", lamp);
         }
-        Add<RoadBlockGeneration>(Make("RoadBlocks", new Vector3(0f, 0f, 1f), generation.transform), "RoadBlock", roadBlock);
-        Add<LandMineGenerator>(Make("LandMines", new Vector3(0f, 0f, 1f), generation.transform), "LandMine", landMine);
+        Add<RoadBlockGeneration>(Make("RoadBlocks", new Vector3(0f, 0f, 0f), generation.transform), "RoadBlock", roadBlock);
+        Add<LandMineGenerator>(Make("LandMines", new Vector3(0f, 0f, 0f), generation.transform), "LandMine", landMine);
 
         GameObject finish = Make("FinishLine", new Vector3(-6f, 1f, 220f));
         Box(finish, new Vector3(20f, 2f, 1f), Vector3.zero, true);

@@ -14,16 +14,15 @@ public class BuildingGeneration : MonoBehaviour, IGenerateComponent
     {
         for (int i = 0; i < NumberOfIterations; i++)
         {
-            // Z is the spawner's own z times i times 3, so the first building sits at z 0 and a
-            // spawner at z 0 stacks every copy there.
-            generatedGameObjects.Add(Instantiate(Building, new Vector3(transform.position.x, transform.position.y, transform.position.z * i * 3f), transform.rotation));
+            // Buildings stand 3 apart along z, the first at the spawner's own z.
+            generatedGameObjects.Add(Instantiate(Building, new Vector3(transform.position.x, transform.position.y, transform.position.z + i * 3f), transform.rotation));
 
         }
     }
 
     public void Clear()
     {
-        // Destroyed entries stay in the list, so each round adds more stale references.
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 }

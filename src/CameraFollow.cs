@@ -49,14 +49,14 @@ public class CameraFollow : MonoBehaviour
         Ray ray = new Ray(pivot, (desiredPosition - pivot).normalized);
         Vector3? blockingPoint = null;
 
-        // RaycastAll results are unordered, so the last qualifying hit wins, not necessarily the
-        // nearest.
+        // RaycastAll results are unordered, so each qualifying hit is kept only when it is nearer
+        // than the one kept before.
         foreach (RaycastHit hit in Physics.RaycastAll(ray, Vector3.Distance(pivot, desiredPosition)))
         {
             if (hit.transform != Target
                 && hit.transform != transform
                 && !data.IgnoreTags.Contains(hit.transform.tag)
-                && Vector3.Distance(pivot, hit.point) < Vector3.Distance(pivot, desiredPosition))
+                && Vector3.Distance(pivot, hit.point) < Vector3.Distance(pivot, blockingPoint ?? desiredPosition))
             {
                 blockingPoint = hit.point;
             }

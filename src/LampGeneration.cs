@@ -14,9 +14,8 @@ public class LampGeneration : MonoBehaviour, IGenerateComponent
     {
         for (int i = 0; i < NumberOfIterations; i++)
         {
-            // Lamps are spaced by z times i times 40, so at z 1 they stand 40 units apart,
-            // starting at 0.
-            generatedGameObjects.Add(Instantiate(Lamp, new Vector3(transform.position.x, transform.position.y, transform.position.z * i * 40f), transform.rotation));
+            // Lamps stand 40 units apart along z, starting at the spawner's z.
+            generatedGameObjects.Add(Instantiate(Lamp, new Vector3(transform.position.x, transform.position.y, transform.position.z + i * 40f), transform.rotation));
 
         }
     }
@@ -24,5 +23,6 @@ public class LampGeneration : MonoBehaviour, IGenerateComponent
     public void Clear()
     {
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 }

@@ -28,8 +28,8 @@ public class LandMineGenerator : MonoBehaviour, IGenerateComponent
             {
                 // The integer Range excludes its max, so x is from -13 to 1.
                 var x = UnityEngine.Random.Range(-13, 2);
-                // With the generator at z=1, iteration 5 gives z=20.
-                gameObjects.Add(Instantiate(LandMine, new Vector3(x, transform.position.y + .5f, transform.position.z * i * 4),
+                // With the generator at z=0, iteration 5 gives z=20.
+                gameObjects.Add(Instantiate(LandMine, new Vector3(x, transform.position.y + .5f, transform.position.z + i * 4),
                     transform.rotation));
             }
         }

@@ -21,7 +21,7 @@ public class RoadBlockGeneration : MonoBehaviour, IGenerateComponent
                 // Integer Range excludes 2, giving x from -13 to 1 in world space, independent of
                 // the spawner's x.
                 int randomPosition = Random.Range(-13, 2);
-                generatedGameObjects.Add(Instantiate(RoadBlock, new Vector3(randomPosition, transform.position.y + 0.8f, transform.position.z * i * 4f), transform.rotation * Quaternion.Euler(0, Random.Range(0, 360), 0)));
+                generatedGameObjects.Add(Instantiate(RoadBlock, new Vector3(randomPosition, transform.position.y + 0.8f, transform.position.z + i * 4f), transform.rotation * Quaternion.Euler(0, Random.Range(0, 360), 0)));
             }
 
         }
@@ -30,5 +30,6 @@ public class RoadBlockGeneration : MonoBehaviour, IGenerateComponent
     public void Clear()
     {
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 }

@@ -23,13 +23,13 @@ public class RoadGeneration : MonoBehaviour, IGenerateComponent
             int rand = Random.Range(0, chanceOfSinkHole);
             if (rand == 0)
             {
-                // Tiles sit at y 0, spaced z times i times 3.9, regardless of the spawner's
+                // Tiles sit at y 0, 3.9 apart from the spawner's z, regardless of the spawner's
                 // height.
-                generatedGameObjects.Add(Instantiate(this.SinkHole, new Vector3(transform.position.x, 0, transform.position.z * i * 3.9f), transform.rotation));
+                generatedGameObjects.Add(Instantiate(this.SinkHole, new Vector3(transform.position.x, 0, transform.position.z + i * 3.9f), transform.rotation));
             }
             if (rand != 0)
             {
-                generatedGameObjects.Add(Instantiate(NormalTile, new Vector3(transform.position.x, 0, transform.position.z * i * 3.9f), transform.rotation));
+                generatedGameObjects.Add(Instantiate(NormalTile, new Vector3(transform.position.x, 0, transform.position.z + i * 3.9f), transform.rotation));
             }
 
         }
@@ -37,5 +37,6 @@ public class RoadGeneration : MonoBehaviour, IGenerateComponent
     public void Clear()
     {
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 }

@@ -29,11 +29,11 @@ public class SideGeneration : MonoBehaviour, IGenerateComponent {
             int spawnProb = Random.Range(0, chanceOfSinkHole);
             GameObject obj = null;
             if (spawnProb == 0)
-                obj = Instantiate(sideHole, new Vector3(transform.position.x, 0f, transform.position.z * i * 3.9f), transform.rotation);
+                obj = Instantiate(sideHole, new Vector3(transform.position.x, 0f, transform.position.z + i * 3.9f), transform.rotation);
             // This is the exact complement of the check above, so every iteration makes exactly
             // one object.
             if (spawnProb != 0)
-                obj = Instantiate(sideTile, new Vector3(transform.position.x, 0f, transform.position.z * i * 3.9f), transform.rotation);
+                obj = Instantiate(sideTile, new Vector3(transform.position.x, 0f, transform.position.z + i * 3.9f), transform.rotation);
             generatedGameObjects.Add(obj);
         }
     }
@@ -41,5 +41,6 @@ public class SideGeneration : MonoBehaviour, IGenerateComponent {
     public void Clear()
     {
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 }

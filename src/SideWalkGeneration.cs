@@ -23,17 +23,18 @@ public class SideWalkGeneration : MonoBehaviour, IGenerateComponent {
             int spawnProb = Random.Range(0, 10);
             
                 // A sidewalk tile is placed on every iteration, whatever the roll.
-                Add(Instantiate(SideWalk, new Vector3(transform.position.x, transform.position.y, transform.position.z * i * 3.9f), transform.rotation));
+                Add(Instantiate(SideWalk, new Vector3(transform.position.x, transform.position.y, transform.position.z + i * 3.9f), transform.rotation));
             if(spawnProb==1)
-                Add(Instantiate(Crate, new Vector3(transform.position.x, transform.position.y+1f, transform.position.z * i * 3.9f), transform.rotation * Quaternion.Euler(0,Random.Range(0,360),0)));
+                Add(Instantiate(Crate, new Vector3(transform.position.x, transform.position.y+1f, transform.position.z + i * 3.9f), transform.rotation * Quaternion.Euler(0,Random.Range(0,360),0)));
             if (spawnProb == 2)
-                Add(Instantiate(Barrel, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z * i * 3.9f), transform.rotation));
+                Add(Instantiate(Barrel, new Vector3(transform.position.x, transform.position.y + 0.5f, transform.position.z + i * 3.9f), transform.rotation));
         }
     }
 
     public void Clear()
     {
         generatedGameObjects.ForEach(x => Destroy(x));
+        generatedGameObjects.Clear();
     }
 
     void Add(GameObject obj)

@@ -35,7 +35,7 @@ public class Timer : GameComponent {
 
         string minutes = Mathf.Floor(currentTime / 60).ToString("00");
         // For example, 125.4 s is shown as "02:05".
-        string seconds = (currentTime % 60).ToString("00");
+        string seconds = Mathf.Floor(currentTime % 60).ToString("00");
 
         foreach (var tMesh in textMesh)
         {

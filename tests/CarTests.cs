@@ -154,8 +154,10 @@ public class CarTests
         var first = tiles.ToList();
         Game.Press("Return");
         Assert.All(first, t => Assert.True(t == null));
-        Assert.Equal(120, tiles.Count);
+        Assert.Equal(60, tiles.Count);
         Assert.Equal(new Vector3(-14f, 0f, 59 * 3.9f), tiles.Last().transform.position);
+        float LastZ<T>() => Game.Field<List<GameObject>>(generators.OfType<T>().First(), "generatedGameObjects").Last().transform.position.z;
+        Assert.Equal((59 * 3.9f, 59 * 3.9f, 9 * 3f), (LastZ<SideGeneration>(), LastZ<SideWalkGeneration>(), LastZ<BuildingGeneration>()));
         var side = Game.Field<List<GameObject>>(generators.OfType<SideWalkGeneration>().First(), "generatedGameObjects");
         Assert.Contains(side, o => o && o.name == "Crate(Clone)" && o.GetComponent<Movable>());
         Assert.All(generators.Skip(5).Where(g => !(g is LandMineGenerator)), g => Assert.Contains(Game.Field<List<GameObject>>(g, "generatedGameObjects"), o => o));
