@@ -156,8 +156,8 @@ public static class Scenes
             Add<BuildingGeneration>(Make("Buildings", new Vector3(edge + side * 11f, 0f, 0f), generation.transform), "Building", building);
             Add<LampGeneration>(Make("Lamps", new Vector3(edge + side * 0.5f, 0f, 0f), generation.transform), "Lamp", lamp);
         }
-        Add<RoadBlockGeneration>(Make("RoadBlocks", new Vector3(0f, 0f, 0f), generation.transform), "RoadBlock", roadBlock);
-        Add<LandMineGenerator>(Make("LandMines", new Vector3(0f, 0f, 0f), generation.transform), "LandMine", landMine);
+        Add<RoadBlockGeneration>(Make("RoadBlocks", Vector3.zero, generation.transform), "RoadBlock", roadBlock);
+        Add<LandMineGenerator>(Make("LandMines", Vector3.zero, generation.transform), "LandMine", landMine);
 
         GameObject finish = Make("FinishLine", new Vector3(-6f, 1f, 220f));
         Box(finish, new Vector3(20f, 2f, 1f), Vector3.zero, true);
